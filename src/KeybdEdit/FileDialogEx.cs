@@ -80,9 +80,9 @@ namespace KeybdEdit
 			InitializeComponent();
 
 			// Localize 
-			menuCancel.Text = Properties.Resources.MenuCancel;
-			menuOk.Text = Properties.Resources.MenuOk;
-			lblFile.Text = Properties.Resources.LblFile;
+			menuCancel.Text = Resources.MenuCancel;
+			menuOk.Text = Resources.MenuOk;
+			lblFile.Text = Resources.LblFile;
 		}
 
 		#endregion
@@ -160,13 +160,13 @@ namespace KeybdEdit
 			tbxFile.Text = fileName;
 			if (OpenFile)
 			{
-				this.Text = Properties.Resources.TitleOpen;
+				this.Text = Resources.TitleOpen;
 				// In open mode the name can only come from a selected file.
 				tbxFile.Enabled = false;
 			}
 			else
 			{
-				this.Text = Properties.Resources.TitleSave;
+				this.Text = Resources.TitleSave;
 				tbxFile.Enabled = true;
 			}
 
@@ -191,13 +191,13 @@ namespace KeybdEdit
 					}
 					else
 					{
-						MessageBox.Show(Properties.Resources.MsgInvalidFile);
+						MessageBox.Show(Resources.MsgInvalidFile);
 						e.Cancel = true;
 					}
 				}
 				else
 				{
-					MessageBox.Show(Properties.Resources.MsgNoFile);
+					MessageBox.Show(Resources.MsgNoFile);
 					e.Cancel = true;
 				}
 			}
@@ -284,7 +284,7 @@ namespace KeybdEdit
 				{
 					FileSystemEntry entry = new FileSystemEntry(Path.GetDirectoryName(currentDirectory),
 						FileSystemKind.Directory);
-					ListViewItem item = new ListViewItem(Properties.Resources.UpperDirectory);
+					ListViewItem item = new ListViewItem(Resources.UpperDirectory);
 					item.Tag = entry;
 					lsvData.Items.Add(item);
 				}

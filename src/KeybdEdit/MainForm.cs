@@ -12,6 +12,7 @@ namespace KeybdEdit {
     using Calib.SystemLibNet;
     using Microsoft.Win32;
     using Microsoft.WindowsCE.Forms;
+    using VirtualKey = System.Windows.Forms.Keys;
 
     public class MainForm : Form {
         // Constants
@@ -177,7 +178,7 @@ namespace KeybdEdit {
                 tabPage3.Text = Resources.TabAlphaKey;
                 tabPage4.Text = Resources.TabAppKeys;
                 tabPage5.Text = Resources.TabTest;
-                lblKeyId.Tag = Resources.LblKeyId;
+                lblKeyId.Text = Resources.LblKeyId;
                 lblKeyMode.Text = Resources.LblKeyMode;
                 lblVirtualKey.Text = Resources.LblVirtualKey;
                 lblIndex.Text = Resources.LblIndex;
@@ -219,7 +220,7 @@ namespace KeybdEdit {
                 this.fnKey = new FnKey();
                 this.fnKeyLock = new FnKeyLock();
                 this.alphaKey = new AlphaKey();
-                this.userKey = new UserKey(KeyId.KEYID_0, KeyMode.KEYMODE_NORMAL);
+                this.userKey = new UserKey(KeyId.KEYID_0, KeyMode.KEY_MODE_NUM);
                 this.appKey = new AppKey(LaunchKey.Fn7LaunchPath);
                 // Initialize key mappings
                 this.keyMappings = new SortedList<int, KeyId>();
@@ -1405,8 +1406,10 @@ namespace KeybdEdit {
                 this.tbxVirtualKey.Text = ((int)key).ToString("x2");
                 this.chkVfControl.Checked = this.trapForm.Control;
                 this.chkVfShift.Checked = this.trapForm.Shift;
-                // No need to update user key explicitly, because
-                // setting the textbox's text will trigger this change
+                // Setting the textbox's text updates the virtual key; the flags
+                // go into the user key as a click on their check boxes does
+                this.chkModifier_Click(this.chkVfControl, e);
+                this.chkModifier_Click(this.chkVfShift, e);
             }
             // Hide Softkeyboard
             this.inputPanel.Enabled = false;

@@ -12,14 +12,14 @@ namespace KeybdEdit
 		{
 			InitializeComponent();
 
-			this.Text = Properties.Resources.TitlePassword;
+			this.Text = Resources.TitlePassword;
 
 			// Localize 
-			menuOk.Text = Properties.Resources.MenuOk;
-			menuCancel.Text = Properties.Resources.MenuCancel;
-			lblPassword.Text = Properties.Resources.LblPassword;
-			lblConfirm.Text = Properties.Resources.LblConfirm;
-			chkShowPassword.Text = Properties.Resources.ChkShowPassword;
+			menuOk.Text = Resources.MenuOk;
+			menuCancel.Text = Resources.MenuCancel;
+			lblPassword.Text = Resources.LblPassword;
+			lblConfirm.Text = Resources.LblConfirm;
+			chkShowPassword.Text = Resources.ChkShowPassword;
 
 			// Max limits typing. Min is checked only on close, and only in confirm mode.
 			tbxPassword.MaxLength = Max;
@@ -73,8 +73,8 @@ namespace KeybdEdit
 					if (tbxPassword.Text.Length != 0 && tbxPassword.Text.Length < Min)
 					{
 						// Password is too short
-						if (MessageBox.Show(Properties.Resources.MsgPasswordTooShort,
-							Properties.Resources.MsgWarning, MessageBoxButtons.OKCancel,
+						if (MessageBox.Show(Resources.MsgPasswordTooShort,
+							Resources.MsgWarning, MessageBoxButtons.OKCancel,
 							MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1) == DialogResult.OK)
 						{
 							e.Cancel = true;
@@ -83,8 +83,8 @@ namespace KeybdEdit
 					else if (!this.Validation)
 					{
 						// Password is not confirmed
-						if (MessageBox.Show(Properties.Resources.MsgPasswordsNoMatch,
-							Properties.Resources.MsgWarning, MessageBoxButtons.OKCancel,
+						if (MessageBox.Show(Resources.MsgPasswordsNoMatch,
+							Resources.MsgWarning, MessageBoxButtons.OKCancel,
 							MessageBoxIcon.Exclamation, MessageBoxDefaultButton.Button1) == DialogResult.OK)
 						{
 							e.Cancel = true;

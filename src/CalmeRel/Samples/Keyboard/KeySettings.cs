@@ -33,9 +33,9 @@ namespace CalmeRel.Samples.Keyboard
 		/// </summary>
 		public KeySettings()
 		{
-			// CodeBase gives the executable's location, so the config and log files sit next to
+			// Location gives the executable's file path, so the config and log files sit next to
 			// the program.
-			string appPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+			string appPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
 
 			this.configFilePath = Path.Combine(appPath, ConfigFile);
 			this.logFilePath = Path.Combine(appPath, LogFile);
@@ -461,7 +461,7 @@ namespace CalmeRel.Samples.Keyboard
 				KeyId.KEYID_INPUTMODE,
 				KeyId.KEYID_LEFT,
 				KeyId.KEYID_LEFTDOWN,
-				KeyId.KEYID_LEFTDOWNTRIGGER,
+				KeyId.KEYID_LEFTTRIGGER,
 				KeyId.KEYID_LMULTI,
 				KeyId.KEYID_MENU,
 				KeyId.KEYID_MULTI,
