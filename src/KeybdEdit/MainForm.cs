@@ -147,7 +147,7 @@ namespace KeybdEdit {
                 splashscreenThread.Priority = ThreadPriority.AboveNormal;
                 splashscreenThread.Start();
                 int sleep = 0;
-                while (this.splashscreen == null) {
+                while (this.splashscreen == null || !this.splashscreen.IsHandleCreated) {
                     Thread.Sleep(200);
                     if (++sleep > 20) {
                         splashscreenThread.Abort();
