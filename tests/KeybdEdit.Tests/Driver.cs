@@ -50,7 +50,6 @@ namespace KeybdEdit.Tests {
         }
 
         public void Dispose() {
-            next = int.MaxValue;
             timer.Dispose();
         }
 

@@ -346,8 +346,10 @@ namespace KeybdEdit.Tests {
                 Api.SysGetCPUMode(ref cpuMode);
                 Assert.Equal("Question", asked);
                 Assert.Equal(0, cpuMode);
-                Assert.Equal(new UserKey(KeyId.KEYID_0, KeyMode.KEY_MODE_NUM).ToString().Substring(0, 40),
-                    File.ReadAllLines(Driver.ConfigFile)[1].Substring(0, 40));
+                KeySettings saved = new KeySettings();
+                Assert.True(saved.Open());
+                Assert.Equal(1, saved.Count);
+                Assert.True(saved.ContainsKey(new UserKey(KeyId.KEYID_0, KeyMode.KEY_MODE_NUM)));
             } finally {
                 File.Delete(Driver.ConfigFile);
             }
