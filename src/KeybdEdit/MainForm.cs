@@ -270,6 +270,7 @@ namespace KeybdEdit {
                 // Update statusbar
                 this.UpdateStatusBar();
 
+                this.StopSplashscreen();
                 // Show later if password is OK
                 if (this.password.Equals("") || (this.passwordForm.ShowDialog() == DialogResult.OK && this.password.Equals(this.passwordForm.Password))) {
                     this.inputPanel.Enabled = false;
