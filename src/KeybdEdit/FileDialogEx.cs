@@ -151,7 +151,7 @@ namespace KeybdEdit
 		private void FileDialogEx_Load(object sender, EventArgs e)
 		{
 			// Set before any input panel change, so EnabledChanged resizes the list only while the
-			// form is shown. Closing clears it again.
+			// form is shown. A close that goes through clears it again.
 			isLoaded = true;
 
 			ResizeListView();
@@ -175,8 +175,6 @@ namespace KeybdEdit
 
 		private void FileDialogEx_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			isLoaded = false;
-
 			// Only OK is checked. An empty name or one with invalid path characters cancels the
 			// close and keeps the dialog open.
 			if (DialogResult == DialogResult.OK)
@@ -201,6 +199,9 @@ namespace KeybdEdit
 					e.Cancel = true;
 				}
 			}
+
+			// A cancelled close keeps the form shown, and so loaded
+			isLoaded = e.Cancel;
 		}
 
 		private void menuOk_Click(object sender, EventArgs e)
@@ -363,7 +364,7 @@ namespace KeybdEdit
 
 		private void inputPanel_EnabledChanged(object sender, EventArgs e)
 		{
-			// Panel changes before Load and after Closing are ignored.
+			// Panel changes before Load and after a close that goes through are ignored.
 			if (isLoaded)
 			{
 				ResizeListView();

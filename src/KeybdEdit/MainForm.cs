@@ -152,6 +152,8 @@ namespace KeybdEdit {
                     if (++sleep > 20) {
                         splashscreenThread.Abort();
                         Thread.Sleep(1000);
+                        // No splashscreen came up: give up the start
+                        throw new TimeoutException();
                     }
                 }
 
@@ -277,7 +279,10 @@ namespace KeybdEdit {
                     this.Show();
                 } else
                     this.Close();
-            } catch (Exception) {
+            } catch (Exception ex) {
+                // Tell the user why the program ends
+                this.StopSplashscreen();
+                MessageBox.Show(ex.Message, Resources.MsgError);
                 this.Close();
             } finally {
                 // Terminate splashscreen
@@ -1143,8 +1148,12 @@ namespace KeybdEdit {
                                                 MessageBoxButtons.OKCancel,
                                                 MessageBoxIcon.Question,
                                                 MessageBoxDefaultButton.Button1) == DialogResult.OK)
-                                // Save settings
-                                this.keySettings.Save();
+                                // Save settings; if that fails, say so and keep the form open with the changes
+                                if (!this.keySettings.Save()) {
+                                    MessageBox.Show(Resources.MsgError);
+                                    e.Cancel = true;
+                                    return;
+                                }
                     }
                     // Restore previous CPU mode
                     Api.SysSetCPUMode(this.cpuMode);

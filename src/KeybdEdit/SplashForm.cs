@@ -125,9 +125,10 @@ namespace KeybdEdit
 		/// </summary>
 		private void InitializeComponent()
 		{
+			this.components = new System.ComponentModel.Container();
 			this.pgbStatus = new System.Windows.Forms.ProgressBar();
 			this.lblStatus = new System.Windows.Forms.Label();
-			this.timerSplash = new System.Windows.Forms.Timer();
+			this.timerSplash = new System.Windows.Forms.Timer(this.components);
 			this.lblDescription = new System.Windows.Forms.Label();
 			this.SuspendLayout();
 			// 
