@@ -1117,7 +1117,7 @@ namespace KeybdEdit {
                             if (vk != 0) {
                                 // Swap trigger keys exceptionally for DT
                                 if (this.model == 10 || this.model == 11) {
-                                    if ((int)keyIdTemp == 0)
+                                    if (keyIdTemp == KeyId.KEYID_LEFTTRIGGER)
                                         keyId = KeyId.KEYID_RIGHTTRIGGER;
                                     else if (keyIdTemp == KeyId.KEYID_RIGHTTRIGGER)
                                         keyId = KeyId.KEYID_LEFTTRIGGER;

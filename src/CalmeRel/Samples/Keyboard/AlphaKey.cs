@@ -178,8 +178,8 @@ namespace CalmeRel.Samples.Keyboard
 		public override string ToString()
 		{
 			return String.Format("{0}{1}{2}{3}{4}",
-				Identifier, ';',
-				this.data, ';',
+				Identifier, Separator,
+				this.data, Separator,
 				this.reset);
 		}
 
@@ -188,7 +188,7 @@ namespace CalmeRel.Samples.Keyboard
 			AlphaKey result = null;
 			if (value != null)
 			{
-				string[] strs = value.Split(';');
+				string[] strs = value.Split(Separator);
 				// Three ';'-separated fields, as ToString produces them. Enum.Parse also accepts
 				// the comma list of flag names that ToString writes.
 				if (strs.Length == 3)

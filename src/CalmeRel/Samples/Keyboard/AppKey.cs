@@ -149,9 +149,9 @@ namespace CalmeRel.Samples.Keyboard
 			// Four ';'-separated fields in the format Parse expects, e.g.
 			// "AppKey;Fn7LaunchPath;\Windows\x.exe;False".
 			return String.Format("{0}{1}{2}{3}{4}{5}{6}",
-				Identifier, ';',
-				this.launcher, ';',
-				this.path, ';',
+				Identifier, Separator,
+				this.launcher, Separator,
+				this.path, Separator,
 				this.reset);
 		}
 
@@ -160,7 +160,7 @@ namespace CalmeRel.Samples.Keyboard
 			AppKey result = null;
 			if (value != null)
 			{
-				string[] strs = value.Split(';');
+				string[] strs = value.Split(Separator);
 				// A path containing ';' splits into more than four fields, and any field that
 				// fails to parse makes Parse return null.
 				if (strs.Length == 4)

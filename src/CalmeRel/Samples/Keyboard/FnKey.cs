@@ -81,14 +81,14 @@ namespace CalmeRel.Samples.Keyboard {
 
         public override string ToString() {
             // Produces "Identifier;data;reset", the three-part form Parse expects back.
-            return string.Format("{0}{1}{2}{3}{4}", Identifier, ';', data, ';', reset);
+            return string.Format("{0}{1}{2}{3}{4}", Identifier, Separator, data, Separator, reset);
         }
 
         public static FnKey Parse(string value) {
             FnKey result = null;
             if (value != null) {
                 // The first part is not checked, so any line with exactly three parts is parsed.
-                string[] parts = value.Split(new char[] { ';' });
+                string[] parts = value.Split(Separator);
                 if (parts.Length == 3) {
                     try {
                         FnKey key = new FnKey();

@@ -56,13 +56,13 @@ namespace CalmeRel.Samples.Keyboard {
 
         public override string ToString() {
             // Produces "Identifier;locked;reset", matching the three parts Parse reads.
-            return string.Format("{0}{1}{2}{3}{4}", Identifier, ';', locked, ';', reset);
+            return string.Format("{0}{1}{2}{3}{4}", Identifier, Separator, locked, Separator, reset);
         }
 
         public static FnKeyLock Parse(string value) {
             FnKeyLock result = null;
             if (value != null) {
-                string[] parts = value.Split(new char[] { ';' });
+                string[] parts = value.Split(Separator);
                 if (parts.Length == 3) {
                     try {
                         FnKeyLock key = new FnKeyLock();

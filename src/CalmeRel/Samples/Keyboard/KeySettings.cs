@@ -477,7 +477,7 @@ namespace CalmeRel.Samples.Keyboard
 		public static LaunchKey[] GetLaunchKeys()
 		{
 			return new LaunchKey[] {
-				default(LaunchKey),
+				LaunchKey.Fn7LaunchPath,
 				LaunchKey.Fn8LaunchPath,
 				LaunchKey.Fn9LaunchPath,
 				LaunchKey.FnMenuLaunchPath
@@ -588,19 +588,19 @@ namespace CalmeRel.Samples.Keyboard
 								// Dispatch by prefix. A line matching none of the prefixes,
 								// including a blank line, leaves baseKey null and counts as a
 								// failure.
-								if (line.StartsWith("SysSetUserDefineKey")) {
+								if (line.StartsWith(UserKey.Identifier)) {
 
 									baseKey = UserKey.Parse(line);
-								} else if (line.StartsWith("SysSetFnKeyOperation")) {
+								} else if (line.StartsWith(FnKey.Identifier)) {
 									// SysSetFnKeyOperation; 100 0 17:57:08 5:31:10 0 12236 12010; INDICATION ON 10:00:00 SHUTDOWN 5:30:00 12236(12010) MM:DD/MMM 09:57:08 100%
 									baseKey = FnKey.Parse(line);
 								} else if (line.StartsWith(AppKey.Identifier)) {
 
 									baseKey = AppKey.Parse(line);
-								} else if (line.StartsWith("SysSetEnableKeyMode")) {
+								} else if (line.StartsWith(AlphaKey.Identifier)) {
 
 									baseKey = AlphaKey.Parse(line);
-								} else if (line.StartsWith("SysSetFnKeyLock")) {
+								} else if (line.StartsWith(FnKeyLock.Identifier)) {
 
 									baseKey = FnKeyLock.Parse(line);
 								}
@@ -783,9 +783,6 @@ namespace CalmeRel.Samples.Keyboard
 	{
 		#region Fields
 
-		/// <summary>
-		/// Must match the ';' that UserKey.Parse splits on.
-		/// </summary>
 		public const char Separator = ';';	// Separator for settings file
 
 		protected const bool ResetDefault = false;
@@ -1051,7 +1048,7 @@ namespace CalmeRel.Samples.Keyboard
 
 			if (value != null) {
 
-				string[] values = value.Split(';');
+				string[] values = value.Split(Separator);
 
 				// 3 + 16 + 1 = 20 fields. Any other count returns null.
 				if (values.Length == (3 + BufferSize + 1)) { // Identifier, id, mode + buffer[BufferSize] + reset
