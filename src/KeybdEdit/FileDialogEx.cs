@@ -261,7 +261,7 @@ namespace KeybdEdit
 
 		private void tbxFile_KeyPress(object sender, KeyPressEventArgs e)
 		{
-			e.Handled = (InvalidFileChars.IndexOf(e.KeyChar) == -1) ? false : true;
+			e.Handled = InvalidFileChars.IndexOf(e.KeyChar) != -1;
 		}
 
 		#endregion

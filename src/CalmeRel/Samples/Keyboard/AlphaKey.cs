@@ -214,7 +214,7 @@ namespace CalmeRel.Samples.Keyboard
 			if (other != null)
 			{
 				return base.Equals(obj) &&
-					(int)this.data == (int)other.data;
+					this.data == other.data;
 			}
 			else
 			{
@@ -225,7 +225,7 @@ namespace CalmeRel.Samples.Keyboard
 		public bool Equals(AlphaKey value)
 		{
 			return base.Equals(value) &&
-				(int)this.data == (int)value.data;
+				this.data == value.data;
 		}
 
 		public override int GetHashCode()

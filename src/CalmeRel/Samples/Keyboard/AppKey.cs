@@ -187,7 +187,7 @@ namespace CalmeRel.Samples.Keyboard
 			if (other != null)
 			{
 				return base.Equals(obj) &&
-					((int)this.launcher == (int)other.launcher &&
+					(this.launcher == other.launcher &&
 					this.path.Equals(other.path));
 			}
 			else
@@ -199,7 +199,7 @@ namespace CalmeRel.Samples.Keyboard
 		public bool Equals(AppKey value)
 		{
 			return base.Equals(value) &&
-				((int)this.launcher == (int)value.launcher &&
+				(this.launcher == value.launcher &&
 				this.path.Equals(value.path));
 		}
 

@@ -113,7 +113,7 @@ namespace CalmeRel.Samples.Keyboard {
         }
 
         public bool Equals(FnKey value) {
-            return base.Equals((object)value) && data == value.data;
+            return base.Equals(value) && data == value.data;
         }
 
         public override int GetHashCode() {

@@ -89,7 +89,7 @@ namespace CalmeRel.Samples.Keyboard {
         }
 
         public bool Equals(FnKeyLock value) {
-            return base.Equals((object)value) && locked == value.locked;
+            return base.Equals(value) && locked == value.locked;
         }
 
         public override int GetHashCode() {

@@ -1118,7 +1118,7 @@ namespace CalmeRel.Samples.Keyboard
 
 		public bool Equals(UserKey value)
 		{
-			return base.Equals((object)value) && this.id == value.id && this.mode == value.mode && this.CompareBuffer(value);
+			return base.Equals(value) && this.id == value.id && this.mode == value.mode && this.CompareBuffer(value);
 		}
 
 		private bool CompareBuffer(UserKey value)
