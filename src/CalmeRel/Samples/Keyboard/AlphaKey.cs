@@ -72,7 +72,7 @@ namespace CalmeRel.Samples.Keyboard
 			bool different = false;
 			try
 			{
-				// Reset "isDirty" and "reset" field
+				// Reset "reset" field
 				base.Read();
 
 				int inputMode = Api.SysGetEnableKeyMode();
@@ -109,13 +109,13 @@ namespace CalmeRel.Samples.Keyboard
 			bool different = false;
 			int id = 0;
 			int family = 0;
-			int minor = 0;
+			int platform = 0;
 			
 			try
 			{
 				// The write goes ahead only when SysGetModelName returns -1. Any other result
 				// returns false without writing.
-				if (Api.SysGetModelName(ref id, ref family, ref minor) == -1)
+				if (Api.SysGetModelName(ref id, ref family, ref platform) == -1)
 				{
 					InputModes inputMode = data;
 

@@ -74,7 +74,7 @@ namespace CalmeRel.Samples.Keyboard
 			bool different = false;
 			try
 			{
-				// Reset "isDirty" and "reset" field
+				// Reset "reset" field
 				base.Read();
 
 				// Null when RegKey itself is absent, and the "" default when only the value is

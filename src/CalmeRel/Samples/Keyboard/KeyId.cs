@@ -1,6 +1,7 @@
 namespace CalmeRel.Samples.Keyboard {
     /// <summary>
-    /// Numbers for the terminal's physical keys.
+    /// Numbers for the terminal's physical keys. Values are consecutive from zero, so each key's
+    /// number is its position in this list.
     /// </summary>
     public enum KeyId : int {
         KEYID_LEFTTRIGGER = 0,
@@ -45,9 +46,6 @@ namespace CalmeRel.Samples.Keyboard {
         KEYID_F11 = 39,
         KEYID_F12 = 40,
         KEYID_MENU = 41,
-        /// <summary>
-        /// Values are consecutive from zero, so each key's number is its position in this list.
-        /// </summary>
         KEYID_LMULTI = 42,
         KEYID_RMULTI = 43,
     }
