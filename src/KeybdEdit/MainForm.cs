@@ -12,7 +12,6 @@ namespace KeybdEdit {
     using Calib.SystemLibNet;
     using Microsoft.Win32;
     using Microsoft.WindowsCE.Forms;
-    using VirtualKey = System.Windows.Forms.Keys;
 
     public class MainForm : Form {
         // Constants
@@ -1411,7 +1410,7 @@ namespace KeybdEdit {
             this.inputPanel.Enabled = false;
             // Trap key
             if (this.trapForm.ShowDialog() == DialogResult.OK) {
-                VirtualKey key = this.trapForm.SelectedKey;
+                Keys key = this.trapForm.SelectedKey;
                 // Update fields
                 this.tbxVirtualKey.Text = ((int)key).ToString("x2");
                 this.chkVfControl.Checked = this.trapForm.Control;
@@ -1430,8 +1429,8 @@ namespace KeybdEdit {
             try {
                 if (this.tbxVirtualKey.Text != "") {
                     int vk = int.Parse(this.tbxVirtualKey.Text, NumberStyles.HexNumber);
-                    if (vk != 0 && Enum.IsDefined(typeof(VirtualKey), vk))
-                        name = ((VirtualKey)vk).ToString();
+                    if (vk != 0 && Enum.IsDefined(typeof(Keys), vk))
+                        name = ((Keys)vk).ToString();
                 }
             } catch (Exception) {
             }

@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using VirtualKey = System.Windows.Forms.Keys;
 
 namespace KeybdEdit
 {
@@ -24,7 +23,7 @@ namespace KeybdEdit
 
 		#region Fields
 
-		private VirtualKey selectedKey;
+		private Keys selectedKey;
 		private bool control;
 		private bool shift;
 
@@ -32,7 +31,7 @@ namespace KeybdEdit
 
 		#region Operators
 
-		public VirtualKey SelectedKey
+		public Keys SelectedKey
 		{
 			get { return selectedKey; }
 		}
@@ -54,7 +53,7 @@ namespace KeybdEdit
 #pragma warning disable IDE1006 // Benennungsstile
 		private void TrapForm_KeyDown(object sender, KeyEventArgs e) {
 
-			if (e.KeyCode == VirtualKey.ShiftKey || e.KeyCode == VirtualKey.ControlKey)
+			if (e.KeyCode == Keys.ShiftKey || e.KeyCode == Keys.ControlKey)
 				return;
 
 			this.selectedKey = e.KeyCode;
